@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class SmartLoading : MonoBehaviour {
+	
+	private float sliderProgress;
+	private bool isdone;
+	
+	public UILabel percentageLabel;    
+	// Use this for initialization
+	void Start () {
+		sliderProgress = 0;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if( isdone )return;
+		// Step is per frame, not per second: about 64 frames to pass 1, so duration follows frame
+		// rate.
+		sliderProgress += 0.01587f;
+		NGUI_Manager._instance.mainMenu.progresslider.value = sliderProgress;
+		percentageLabel.text = ((int)(sliderProgress * 100)).ToString()+" %";
+		
+		// Strictly greater than 1, so the label can briefly show 100 % before closing.
+		if (sliderProgress>1) {
+			NGUITools.SetActiveSelf(NGUI_Manager._instance.windows.progress_Window,false);
+			isdone=true;
+			AudioManager._instance.DealyStart();
+			Destroy(gameObject);
+		}
+	}
+	
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+
+public class iOSBridge : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+	{
+
+	}
+
+	/// <summary>
+	/// Placeholders return empty or false, so callers should treat those as no platform result.
+	/// </summary>
+	public static string GetLanguage()
+	{
+		string language = string.Empty;
+		return language;
+	}
+
+	public static bool CheckBundle(string bundleID)
+	{
+		return false;
+	}
+
+	public static string HelloWorldString ()
+	{
+		string text = string.Empty;
+		return text;
+	}
+
+	public static void BuyRemoveadSuccess()
+	{
+	}
+
+	public static void ShowPushPlatform()
+	{
+	}
+	
+}
