@@ -13,6 +13,10 @@ public class BlackEnemy : MonoBehaviour {
 
 	
 	void Awake(){
+		spr = gameObject.GetComponent<UISprite>();
+		tp = gameObject.GetComponent<TweenScale>();
+		localTransferm = transform;
+		initialPos = localTransferm.localPosition;
 	}
 	/// <summary>
 	/// Each call re-rolls the obstacle: about one call in five hides it by zeroing the width.

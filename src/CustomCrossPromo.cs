@@ -163,15 +163,18 @@ public class CustomCrossPromo : MonoBehaviour
                     currentFrequency++;
                     Debug.Log(currentFrequency+"current  vs "+int.Parse(frequencys[SelectedIndex]));
                     // Once the count passes that entry's frequency, its index is saved as
-                    // LastIndex so the next run moves to a lower one. The write of
-                    // currentFrequency just after this replaces the reset to 1.
+                    // LastIndex so the next run moves to a lower one, and the count is saved as
+                    // 1; otherwise the raised count is saved.
                     if(currentFrequency>int.Parse(frequencys[SelectedIndex]))
                     {
 
                         PlayerPrefs.SetInt("currentFrequency",1);
                         PlayerPrefs.SetInt("LastIndex",myList[0]);
                     }
-                    PlayerPrefs.SetInt("currentFrequency",currentFrequency);
+                    else
+                    {
+                        PlayerPrefs.SetInt("currentFrequency",currentFrequency);
+                    }
 
                     break;
                 }
@@ -188,7 +191,10 @@ public class CustomCrossPromo : MonoBehaviour
                         PlayerPrefs.SetInt("currentFrequency",1);
                         PlayerPrefs.SetInt("LastIndex",myList[i]);
                     }
-                    PlayerPrefs.SetInt("currentFrequency",currentFrequency);
+                    else
+                    {
+                        PlayerPrefs.SetInt("currentFrequency",currentFrequency);
+                    }
                     break;
                 }
 
@@ -234,6 +240,7 @@ public class CustomCrossPromo : MonoBehaviour
     public void NoClick()
     {
         NGUITools.SetActiveSelf(croospromoTweenAlpha.gameObject, false);
+        Time.timeScale = 1;
         promoTexture.mainTexture = null;
         // Clearing the texture first lets the downloaded image be unloaded.
         Resources.UnloadUnusedAssets();
@@ -244,6 +251,7 @@ public class CustomCrossPromo : MonoBehaviour
         // SelectedIndex comes from the last initCrossPromo run.
         Application.OpenURL(reDirects[SelectedIndex]);
         NGUITools.SetActiveSelf(croospromoTweenAlpha.gameObject, false);
+        Time.timeScale = 1;
         promoTexture.mainTexture = null;
         Resources.UnloadUnusedAssets();
     }

@@ -151,6 +151,11 @@ public class GameLogic : MonoBehaviour {
             }
         }
 
+        if (isStartAdsTimer)
+        {
+            GameData.ADTimer += Time.deltaTime;
+        }
+
         // Everything below runs only during a round. The colour cycling and the ad timer reset
         // above also run in menus.
         if (GameData.isStarted == false)

@@ -11,6 +11,14 @@ public class RILabel : MonoBehaviour
 	Vector3 in_tsfrom;
 	void Awake()
 	{
+		lbl = gameObject.GetComponent<UILabel>();
+		ts = gameObject.GetComponent<TweenScale>();
+		in_Scale = transform.localScale;
+		if (ts != null)
+		{
+			in_tsTo = ts.to;
+			in_tsfrom = ts.from;
+		}
 	}
 	
 	/// <summary>
