@@ -64,7 +64,7 @@ public static class Scene
 			GameObject dot = Child(ring.CharacterParent.transform, "BlackDot" + i, new Vector3(0, -2, 0));
 			dot.transform.localRotation = Quaternion.Euler(0, 0, -180);
 			dot.AddComponent<UISprite>().flip = UIBasicSprite.Flip.Horizontally;
-			dot.AddComponent<SphereCollider>().radius = 6;
+			Sphere(dot, 6);
 			dot.AddComponent<Rigidbody>();
 			var bd = dot.AddComponent<BlackDot>();
 			bd.LegParent = Child(dot.transform, "LegParent");
@@ -119,10 +119,10 @@ public static class Scene
 		}
 		GameObject sprite = Child(go.transform, body, new Vector3(0, y, 0));
 		sprite.AddComponent<UISprite>().height = 23;
-		sprite.AddComponent<SphereCollider>().radius = 8;
+		Sphere(sprite, 8);
 		re.ts = Tween<TweenScale>(sprite);
 		re.tc = Tween<TweenColor>(sprite);
-		Child(go.transform, marker, new Vector3(0, 143, 0)).AddComponent<SphereCollider>().radius = 24;
+		Sphere(Child(go.transform, marker, new Vector3(0, 143, 0)), 24);
 		return re;
 	}
 
@@ -237,6 +237,14 @@ public static class Scene
 	static GameObject[] Children(Transform parent, string name, int count)
 	{
 		return Enumerable.Range(0, count).Select(i => Child(parent, name + i)).ToArray();
+	}
+
+	/// <summary>The game's colliders are all triggers.</summary>
+	static void Sphere(GameObject go, float radius)
+	{
+		var c = go.AddComponent<SphereCollider>();
+		c.radius = radius;
+		c.isTrigger = true;
 	}
 
 	/// <summary>A tween that waits to be played, as the scene's tweens do.</summary>

@@ -6,9 +6,6 @@ using System.IO;
 /// </summary>
 public class Custom_Sharing : MonoBehaviour
 {
-    private const string SDK_JAVA_CLASS = "gp.Alvara.RoundHop.UnityPlayerActivity";
-    private static AndroidJavaClass jc_U3dPlugin;
-
     private static Custom_Sharing m_instance;
     public static Custom_Sharing instance
     {
@@ -59,12 +56,13 @@ public class Custom_Sharing : MonoBehaviour
         Share(path, "I unlocked a new character!");
     }
 
+    /// <summary>
+    /// The current activity is the game's own, which fronts the share sheet.
+    /// </summary>
     void Share(string path, string text)
     {
-        if (jc_U3dPlugin == null)
-        {
-            jc_U3dPlugin = new AndroidJavaClass(SDK_JAVA_CLASS);
-        }
-        jc_U3dPlugin.CallStatic("shareImage", path, text);
+        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
+        ca.Call("shareImage", path, text);
     }
 }

@@ -1,5 +1,6 @@
-// Stand-in for the Android side's com.unity3d.player.UnityPlayer: the device's current activity, whose package
-// manager lists the installed apps (none unless a test adds some), and UnitySendMessage back into the game.
+// Stand-in for the Android side's com.unity3d.player.UnityPlayer: the current activity (the game's own), whose
+// package manager lists the installed apps (none unless a test adds some) and whose share sheet prints what is
+// shared, and UnitySendMessage back into the game.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -21,6 +22,7 @@ namespace Android
 		{
 			public readonly PackageManager packageManager = new PackageManager();
 			public PackageManager getPackageManager() { return packageManager; }
+			public void shareImage(string path, string text) { Debug.Log("[android] share " + path + " \"" + text + "\""); }
 		}
 
 		public class PackageManager

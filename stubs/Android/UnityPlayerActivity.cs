@@ -1,5 +1,5 @@
 // Stand-in for the Android side that the game reaches through AndroidJavaClass: the game's own Java activity,
-// which fronts the ad network and the share sheet. No ads are fetched: an ad is always ready, a rewarded video
+// which fronts the ad network. No ads are fetched: an ad is always ready, a rewarded video
 // is watched to the end at once, and each call prints one line saying what it did.
 using UnityEngine;
 
@@ -27,7 +27,5 @@ namespace Android
 		}
 		public static void showBanner() { bannerShowing = true; Debug.Log("[android] banner shown"); }
 		public static void hideBanner() { bannerShowing = false; Debug.Log("[android] banner hidden"); }
-		/// <summary>The share sheet: prints what is shared.</summary>
-		public static void shareImage(string path, string text) { Debug.Log("[android] share " + path + " \"" + text + "\""); }
 	}
 }

@@ -306,10 +306,16 @@ namespace UnityEngine
 				if (touching.Add(pair)) Trigger(pair, "OnTriggerEnter");
 		}
 		static bool Alive(Collider c) { return !c.destroyed && c.enabled && c.gameObject.activeInHierarchy; }
+		/// <summary>A pair with a trigger in it gets OnTriggerEnter / OnTriggerExit; two solid colliders
+		/// get OnCollisionEnter when they meet.</summary>
 		static void Trigger((Collider, Collider) pair, string message)
 		{
-			foreach (var mb in pair.Item1.gameObject.GetComponents<MonoBehaviour>()) Send(mb, message, pair.Item2, true);
-			foreach (var mb in pair.Item2.gameObject.GetComponents<MonoBehaviour>()) Send(mb, message, pair.Item1, true);
+			bool trigger = pair.Item1.isTrigger || pair.Item2.isTrigger;
+			if (!trigger && message != "OnTriggerEnter") return;
+			foreach (var mb in pair.Item1.gameObject.GetComponents<MonoBehaviour>())
+				Send(mb, trigger ? message : "OnCollisionEnter", trigger ? (object)pair.Item2 : new Collision { collider = pair.Item2 }, true);
+			foreach (var mb in pair.Item2.gameObject.GetComponents<MonoBehaviour>())
+				Send(mb, trigger ? message : "OnCollisionEnter", trigger ? (object)pair.Item1 : new Collision { collider = pair.Item1 }, true);
 		}
 
 		// ---- Instantiate ----
