@@ -87,8 +87,8 @@ public static class Scene
 	}
 
 	/// <summary>The pools under a parent that does not turn. Each element sits at the centre and is turned
-	/// to its angle; child 0 is its sprite and collider on its side of the ring, child 1 the marker that
-	/// spans both sides, which the character leaves whichever side it is on.</summary>
+	/// to its angle; child 0 is its sprite and collider on its side of the ring, child 1 the marker on the
+	/// other side, which the character leaves when it passes there instead.</summary>
 	static void BuildElements()
 	{
 		var em = Make<ElementManager>("ElementManager");
@@ -122,7 +122,7 @@ public static class Scene
 		Sphere(sprite, 8);
 		re.ts = Tween<TweenScale>(sprite);
 		re.tc = Tween<TweenColor>(sprite);
-		Sphere(Child(go.transform, marker, new Vector3(0, 143, 0)), 24);
+		Sphere(Child(go.transform, marker, new Vector3(0, y == 120 ? 164 : 118, 0)), 10);
 		return re;
 	}
 
