@@ -20,6 +20,7 @@ public static class Scene
 		var audio = Make<AudioManager>("AudioManager");
 		audio.musicSource = audio.gameObject.AddComponent<AudioSource>();
 		audio.effectsSource = audio.gameObject.AddComponent<AudioSource>();
+		audio.musicSource.clip = AudioClip.Create("music", 44100, 1, 44100, false);
 		Fill(audio, audio.transform);
 
 		Camera cam = Make<Camera>("Main Camera");

@@ -18,9 +18,9 @@ public class SmartLoading : MonoBehaviour {
 		// rate.
 		sliderProgress += 0.01587f;
 		NGUI_Manager._instance.mainMenu.progresslider.value = sliderProgress;
-		percentageLabel.text = ((int)(sliderProgress * 100)).ToString()+" %";
+		percentageLabel.text = ((int)(Mathf.Min(sliderProgress, 1) * 100)).ToString()+" %";
 		
-		// Strictly greater than 1, so the label can briefly show 100 % before closing.
+		// Strictly greater than 1; the label stops at 100 % as the window closes.
 		if (sliderProgress>1) {
 			NGUITools.SetActiveSelf(NGUI_Manager._instance.windows.progress_Window,false);
 			isdone=true;

@@ -69,7 +69,7 @@ namespace UnityEngine
 		public Transform transform { get { return mTransform; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return mActive; } }
-		public bool activeInHierarchy { get { return mActive && !destroyed && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return mActive && !destroyed && (mTransform == null || mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value)
 		{
