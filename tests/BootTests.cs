@@ -1,4 +1,4 @@
-// T1: boot, saved data, loading screen, language, round start, tutorial, ads at boot, graphics quality and
+// Boot, saved data, loading screen, language, round start, tutorial, ads at boot, graphics quality and
 // the music and sound settings, with the rules under them.
 using System;
 using System.Collections.Generic;
