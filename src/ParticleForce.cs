@@ -23,8 +23,8 @@ public class ParticleForce : MonoBehaviour
 
 	private void Awake()
 	{
-	    // Ripple and Checker subscribe to nothing, so they only animate from OnEnable or
-	    // Reverse_Collision; they also fetch no TweenPosition.
+	    // Ripple subscribes to nothing, so it only animates from OnEnable; Checker follows the
+	    // reverse burst and the restart. Neither fetches a TweenPosition.
 	    if (particleType == ParticleType.Ripple)
         {
             ta = GetComponent<TweenAlpha>();
@@ -36,6 +36,8 @@ public class ParticleForce : MonoBehaviour
             ta = GetComponent<TweenAlpha>();
             spr = GetComponent<UISprite>();
             ts = GetComponent<TweenScale>();
+            GameLogic._onRestart += onReset;
+            GameLogic.reverseCollison += Reverse_Collision;
         }
         else if (particleType == ParticleType.Match)
         {
