@@ -16,11 +16,12 @@ public static class Program
 	{
 		var actions = new List<(float at, string what)>();
 		float? seconds = null;
+		int? seed = null;
 		string data = null;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--seconds") seconds = float.Parse(args[++i], CultureInfo.InvariantCulture);
-			else if (args[i] == "--seed") Host.Seed(int.Parse(args[++i]));
+			else if (args[i] == "--seed") seed = int.Parse(args[++i]);
 			else if (args[i] == "--data") data = args[++i];
 			else
 			{
@@ -30,6 +31,7 @@ public static class Program
 			}
 		}
 		if (data != null) Host.Reset(System.IO.Path.GetFullPath(data));
+		if (seed != null) Host.Seed(seed.Value);
 		actions = actions.OrderBy(a => a.at).ToList();
 		float end = seconds ?? (actions.Count > 0 ? actions[^1].at + 3 : 5);
 
