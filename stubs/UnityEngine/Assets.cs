@@ -8,7 +8,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { RGB24, RGBA32, ARGB32 }
+	public enum TextureFormat { RGB24 }
 
 	public class Texture : Object
 	{
@@ -20,7 +20,7 @@ namespace UnityEngine
 	{
 		byte[] pixels;
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { Resize(width, height); }
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGB24, true) { }
 		internal void Resize(int w, int h) { width = w; height = h; pixels = new byte[w * h * 3]; }
 
 		/// <summary>Copies the source rectangle of the screen into the texture at (destX, destY). The stand-in
@@ -81,8 +81,6 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; }
 		/// <summary>Null on success, the failure's message otherwise.</summary>
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		public WWW(string url)
 		{

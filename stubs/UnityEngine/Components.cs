@@ -38,10 +38,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity = Vector3.zero;
-		public float mass = 1f;
-		public bool isKinematic = false;
-		public bool useGravity = false;
-		public void AddForce(Vector3 force) { velocity = velocity + force * (0.02f / mass); }
+		public void AddForce(Vector3 force) { velocity = velocity + force * 0.02f; }
 	}
 
 	public class Material : Object
@@ -64,7 +61,6 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get; private set; }
 		public void Play(bool withChildren = true) { isPlaying = true; }
-		public void Stop(bool withChildren = true) { isPlaying = false; }
 	}
 
 	public class TrailRenderer : Component

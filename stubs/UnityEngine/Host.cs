@@ -285,7 +285,7 @@ namespace UnityEngine
 		{
 			float dt = Time.deltaTime;
 			foreach (var rb in components.OfType<Rigidbody>().ToArray())
-				if (!rb.isKinematic && rb.gameObject.activeInHierarchy) rb.transform.position = rb.transform.position + rb.velocity * dt;
+				if (rb.gameObject.activeInHierarchy) rb.transform.position = rb.transform.position + rb.velocity * dt;
 
 			var live = components.OfType<Collider>().Where(c => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
@@ -338,7 +338,7 @@ namespace UnityEngine
 				map[c] = cc;
 				for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) f.SetValue(cc, f.GetValue(c));
+						if (f.IsPublic) f.SetValue(cc, f.GetValue(c));
 				if (c is Behaviour b) ((Behaviour)cc).enabled = b.enabled;
 			}
 			foreach (var child in src.transform.children.ToArray()) CloneTree(child.gameObject, copy.transform, map);

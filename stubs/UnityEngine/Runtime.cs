@@ -36,13 +36,11 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		/// <summary>max included.</summary>
 		public static float Range(float min, float max) { return min + (max - min) * (float)(rng.Next(0, (1 << 24) + 1) / (double)(1 << 24)); }
-		public static float value { get { return Range(0f, 1f); } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 
@@ -120,11 +118,8 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { return Get(key, "string") ?? defaultValue; }
 		public static void SetString(string key, string value) { Set(key, "string", value.Replace("\n", " ")); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { dirty |= Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); dirty = true; }
-		public static void Save() { dirty = true; Flush(); }
 
-		/// <summary>Written at the end of each frame and on Save.</summary>
+		/// <summary>Written at the end of each frame.</summary>
 		internal static void Flush()
 		{
 			if (!dirty || values == null) return;

@@ -64,7 +64,6 @@ namespace UnityEngine
 		}
 		internal void Detach() { if (mParent != null) mParent.children.Remove(this); mParent = null; }
 
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform Find(string name)
 		{
