@@ -237,11 +237,7 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(mb.GetType(), name, withArg && arg != null);
 			if (m == null) return false;
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
-			try
-			{
-				object result = m.Invoke(mb, args);
-				if (result is IEnumerator e && name == "Start") StartCoroutine(mb, name, e);
-			}
+			try { m.Invoke(mb, args); }
 			catch (TargetInvocationException ex) { Report(ex.InnerException); }
 			return true;
 		}
