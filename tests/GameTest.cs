@@ -41,6 +41,16 @@ public abstract class GameTest : IDisposable
 
 	protected static NGUI_Manager UI { get { return NGUI_Manager._instance; } }
 
+	/// <summary>What the game prints while the action runs.</summary>
+	protected static string Log(Action action)
+	{
+		TextWriter old = Console.Out;
+		var w = new StringWriter();
+		Console.SetOut(w);
+		try { action(); } finally { Console.SetOut(old); }
+		return w.ToString();
+	}
+
 	/// <summary>A script exception fails the test, whatever it asserted.</summary>
 	public void Dispose()
 	{

@@ -33,15 +33,6 @@ public class OfferTests : GameTest
 		Boot();
 	}
 
-	static string Log(Action a)
-	{
-		TextWriter old = Console.Out;
-		var w = new StringWriter();
-		Console.SetOut(w);
-		try { a(); } finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
 	static int[] Unlocked()
 	{
 		return Enumerable.Range(1, 3).Where(i => PlayerPrefs.GetInt("CharacterUnlocked" + i) == 1).ToArray();
