@@ -64,7 +64,7 @@ public static class Program
 		string[] parts = what.Split('.');
 		Type type = parts.Length == 2 ? typeof(GameData).Assembly.GetType(parts[0]) : null;
 		Object target = type == null ? null : Object.FindObjectOfType(type);
-		if (target == null) { Console.WriteLine("  no such button: " + what); return; }
+		if (target == null || type.GetMethod(parts[1]) == null) { Console.WriteLine("  no such button: " + what); return; }
 		// The Play button is greyed out until the menu has come back.
 		if (target is PlayerControll && !PlayerControll.isStartAvaiable) { Console.WriteLine("  Play is not available yet"); return; }
 		try { type.GetMethod(parts[1]).Invoke(target, null); }

@@ -489,8 +489,8 @@ public class GameLogic : MonoBehaviour {
     }
 
     /// <summary>
-    /// RestartGame fires _onRestart itself and then StartGame fires it again, so every listener
-    /// runs twice on a restart.
+    /// RestartGame fires _onRestart itself and then starts the round as the Play button does, whose
+    /// StartGame fires it again, so every listener runs twice on a restart.
     /// </summary>
     public void RestartGame()
     {
@@ -504,7 +504,7 @@ public class GameLogic : MonoBehaviour {
         ScreenShot.imageBytes = null;
         CancelInvoke("TakeScreenShot");
 
-        StartGame();
+        PlayerControll._instance.StartGame();
     }
 
     public void HideExtraButtons()

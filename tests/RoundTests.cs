@@ -253,6 +253,12 @@ public class RoundTests : GameTest
 	public void Obstacle_on_own_side_ends_round()
 	{
 		BootToMenu();
+		// A first round turns the ring a minute without a tap and ends; then a minute in the menu.
+		// The character must not drift off the ring meanwhile.
+		Play();
+		Host.Run(60f);
+		Put(EM.TriIN[2], 30);
+		Host.Run(60f);
 		Play();
 		RoundElement hit = EM.TriIN[0];
 		Put(hit, 30);
@@ -267,8 +273,8 @@ public class RoundTests : GameTest
 		Assert.Equal(0f, Ring.characterPanel.alpha);
 		Assert.True(UI.effects.ngui_Collison_Effect.activeSelf);
 		Assert.NotEmpty(UI.gameplay.Maincam.GetComponents<iTween>());
-		Assert.Equal(new[] { false, true, false }, UI.mainMenu.RadialGradient.Select(g => g.activeSelf));
-		Assert.Equal(1, GameData.gameover_Count);
+		Assert.Equal(new[] { false, false, true }, UI.mainMenu.RadialGradient.Select(g => g.activeSelf));
+		Assert.Equal(2, GameData.gameover_Count);
 		Assert.False(PlayerControll.isStartAvaiable);
 		Host.Run(1.8f);
 		Assert.True(PlayerControll.isStartAvaiable);
@@ -309,8 +315,9 @@ public class RoundTests : GameTest
 	public void Restart_clears_screenshot_and_starts_round()
 	{
 		BootToMenu();
-		Play();
-		Put(EM.TriIN[0], 30);
+		Play(1);
+		RoundElement hit = EM.TriIN[0];
+		Put(hit, 30);
 		Host.Run(0.3f);
 		ScreenShot.imageBytes = new byte[1];
 		GameLogic._instance.RestartGame();
@@ -321,6 +328,7 @@ public class RoundTests : GameTest
 		Assert.False(ScreenShot.isRead);
 		Assert.Null(ScreenShot.imageBytes);
 		Assert.True(GameData.isStarted);
+		Assert.Contains(All, e => e != hit && !e.isAvailable);
 	}
 
 	[Fact]

@@ -281,7 +281,7 @@ namespace UnityEngine
 		{
 			float dt = Time.deltaTime;
 			foreach (var rb in components.OfType<Rigidbody>().ToArray())
-				if (rb.gameObject.activeInHierarchy) rb.transform.position = rb.transform.position + rb.velocity * dt;
+				if (rb.gameObject.activeInHierarchy && rb.velocity != Vector3.zero) rb.transform.position = rb.transform.position + rb.velocity * dt;
 
 			var live = components.OfType<Collider>().Where(c => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy).ToArray();
 			var now = new HashSet<(Collider, Collider)>();

@@ -12,7 +12,7 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
-		public Quaternion localRotation { get { return lr; } set { lr = value; } }
+		public Quaternion localRotation { get { return lr; } set { lr = Unit(value); } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
 		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
@@ -25,7 +25,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return mParent == null ? lr : mParent.rotation * lr; }
-			set { lr = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
+			set { lr = Unit(mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value); }
 		}
 		public Vector3 lossyScale
 		{
@@ -44,6 +44,12 @@ namespace UnityEngine
 			return new Vector3(Div(q.x, ls.x), Div(q.y, ls.y), Div(q.z, ls.z));
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
+		/// <summary>Stored rotations are kept unit length, as the engine keeps them.</summary>
+		static Quaternion Unit(Quaternion q)
+		{
+			float n = (float)System.Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			return n == 0 ? Quaternion.identity : new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+		}
 
 		/// <summary>Keeps the world position and rotation, as Unity's parent setter does.</summary>
 		public Transform parent { get { return mParent; } set { SetParent(value, true); } }
@@ -79,7 +85,7 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
 		{
 			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) lr = lr * q;
+			if (relativeTo == Space.Self) lr = Unit(lr * q);
 			else rotation = q * rotation;
 		}
 	}
