@@ -64,10 +64,11 @@ public static class Program
 		string[] parts = what.Split('.');
 		Type type = parts.Length == 2 ? typeof(GameData).Assembly.GetType(parts[0]) : null;
 		Object target = type == null ? null : Object.FindObjectOfType(type);
-		if (target == null || type.GetMethod(parts[1]) == null) { Console.WriteLine("  no such button: " + what); return; }
+		var method = target == null ? null : type.GetMethod(parts[1]);
+		if (method == null) { Console.WriteLine("  no such button: " + what); return; }
 		// The Play button is greyed out until the menu has come back.
 		if (target is PlayerControll && !PlayerControll.isStartAvaiable) { Console.WriteLine("  Play is not available yet"); return; }
-		try { type.GetMethod(parts[1]).Invoke(target, null); }
+		try { method.Invoke(target, null); }
 		catch (Exception ex) { Console.WriteLine("  " + (ex.InnerException ?? ex).Message); }
 	}
 
