@@ -56,7 +56,7 @@ public class CamFollow : MonoBehaviour {
 		{
 			// Each frame the camera moved vertically shifts all parallax layers by five times that
 			// movement in the opposite direction, e.g. a 2 unit rise offsets them by -10.
-			if(PrevY!=localTranform.position.y)
+			if(PrevY!=localTranform.localPosition.y)
 			{
 				diff = localTranform.localPosition.y- PrevY;
 				
@@ -67,7 +67,7 @@ public class CamFollow : MonoBehaviour {
 				NGUI_Manager._instance._3d.set2.PefromOffset(-diff*5f);
 
 				PrevPlayerY = Player.position.y;
-				PrevY = localTranform.position.y;
+				PrevY = localTranform.localPosition.y;
 			}
 			// Eases toward the target rather than snapping; a larger time factor makes the
 			// catch-up faster.

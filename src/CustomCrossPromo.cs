@@ -137,6 +137,7 @@ public class CustomCrossPromo : MonoBehaviour
             currentFrequency=1;
             LastIndex=-1;
             PlayerPrefs.SetInt("currentFrequency",1);
+            PlayerPrefs.SetInt("LastIndex",-1);
         }
         // With a single candidate there is nothing to rotate, so it is shown every time and the
         // count stays at 1.
@@ -235,6 +236,11 @@ public class CustomCrossPromo : MonoBehaviour
             croospromoTweenAlpha.PlayForward();
             NGUI_Manager._instance.CrossPromoPause();
         }
+        else
+        {
+            Destroy(tex_BitRadhix);
+        }
+        www.Dispose();
     }
 
     public void NoClick()

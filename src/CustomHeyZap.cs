@@ -156,9 +156,7 @@ public class CustomHeyZap : MonoBehaviour
 
     public void ShowHeyZapBanner()
     {
-        // The banner is skipped only when both conditions hold, unlike CustomAwake, which hides it
-        // when either one holds.
-        if (GameData.Ach_Premium == 1 && GameData.ADBanner == 0)
+        if (GameData.Ach_Premium == 1 || GameData.ADBanner == 0)
             return;
         if (GameData.isBelowiphone4 == 1)
             return;

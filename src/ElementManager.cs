@@ -93,8 +93,7 @@ public class ElementManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores the default pace and clears both streak counters. Coroutines are stopped by name
-    /// here.
+    /// Restores the default pace and clears both streak counters, and stops the wave patterns.
     /// </summary>
     public void CancelAllInvoke()
     {
@@ -106,8 +105,7 @@ public class ElementManager : MonoBehaviour
         coinSequence = 0;
         TriSequence = 0;
         CancelInvoke("GenerateTri");
-        StopCoroutine("GenerateINTri");
-        StopCoroutine("GenerateOUTTri");
+        StopAllCoroutines();
     }
 
     /// <summary>
@@ -116,8 +114,7 @@ public class ElementManager : MonoBehaviour
     /// </summary>
     public void DisableAll()
     {        
-        StopCoroutine("GenerateINTri");
-        StopCoroutine("GenerateOUTTri");
+        StopAllCoroutines();
         CancelInvoke("GenerateTri");
 
         disableAllPointsIN();

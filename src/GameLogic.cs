@@ -285,8 +285,6 @@ public class GameLogic : MonoBehaviour {
             
         }
 
-        GameData.CustomQualityLevel = 13;
-
         MyCustomQualitySet();
 
     }

@@ -112,10 +112,10 @@ public class Gradient_UI_Texture: UITexture {
 		int start = verts.size;
 		this.Fill(verts, uvs, cols, rect, region);
 		// Remove the last four colors
-		cols.Remove(cols[cols.size-1]);
-		cols.Remove(cols[cols.size-1]);
-		cols.Remove(cols[cols.size-1]);
-		cols.Remove(cols[cols.size-1]);
+		cols.RemoveAt(cols.size-1);
+		cols.RemoveAt(cols.size-1);
+		cols.RemoveAt(cols.size-1);
+		cols.RemoveAt(cols.size-1);
 		
 		if (this.onPostFill != null)
 			this.onPostFill(this, start, verts, uvs, cols);

@@ -45,7 +45,10 @@ public class PlayerControll : MonoBehaviour
 			m_instance = this;
 		}
 		else if (m_instance != this)
+		{
 			Destroy(gameObject);
+			return;
+		}
 		
 		DontDestroyOnLoad(gameObject);
 		localTranferm = transform;

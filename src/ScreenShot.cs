@@ -32,6 +32,7 @@ public class ScreenShot : MonoBehaviour {
 				SunTexture2d.ReadPixels (new Rect (0, 0, Screen.width,Screen.height), 0, 0);   // （需要截取的长方形区域X坐标，截取的长方形区域Y坐标，截取的长方形区域宽度，截取的长方形区域高度）
 				SunTexture2d.Apply ();
 				imageBytes = SunTexture2d.EncodeToPNG ();
+				Destroy (SunTexture2d);
 				// The counter i is bumped per full capture, so each file name differs; character
 				// captures reuse the current i without bumping it.
 				string SunImagePath = (Path.Combine(Application.persistentDataPath, Screen.height+"Screenshot"+i+".png"));
@@ -53,7 +54,7 @@ public class ScreenShot : MonoBehaviour {
 			int recY = (int)(Screen.height-(recHeight)-(recHeight * 0.3f));//y轴 - 屏幕高度
 			
 			//方法读取图片
-			customCharacterTexture2d = null;
+			Destroy (customCharacterTexture2d);
 			//readPixels(Rect , X , Y , bool)  Rect：采集屏幕的起点
 
 			customCharacterTexture2d=new Texture2D(recWidth,recHeight,TextureFormat.RGB24,false);

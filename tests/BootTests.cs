@@ -54,13 +54,13 @@ public class BootTests : GameTest
 	[Fact]
 	public void Boot_reads_progress_loads_settings_and_fills_the_labels()
 	{
-		Relaunch(() => { GameData.coinCount = 40; GameData.normalHighScore = 7; });
+		Relaunch(() => { GameData.coinCount = 40; GameData.normalHighScore = 7; }, () => Host.SetDevice(4, 2000));
 		Assert.Equal("40", UI.gameplay.coin.text);
 		Assert.Equal("7", UI.gameover.HighScore.text);
 		Assert.Equal(new[] { "+20", "+20", "+5" }, new[] { UI.gameplay.earn_Rewardlbl1.text, UI.gameplay.earn_Rewardlbl2.text, UI.gameplay.gift_Rewardlbl1.text });
 		Assert.True(UI.setting.MusicOn.activeSelf && UI.setting.soundOn.activeSelf && UI.optimization.GQ_DefaultCheckmark.activeSelf);
 		Assert.Equal(File.ReadAllBytes(new Uri(Custom_ID.SettingPath_Android).LocalPath), File.ReadAllBytes(Path.Combine(Data, "Settings.txt")));
-		Assert.Equal(13, GameData.CustomQualityLevel);
+		Assert.Equal(10, GameData.CustomQualityLevel);
 	}
 
 	[Fact]
@@ -214,12 +214,15 @@ public class BootTests : GameTest
 	[InlineData(1, 1, false)]
 	[InlineData(0, 0, false)]
 	[InlineData(0, 1, true)]
-	public void Boot_hides_the_banner_for_premium_or_ADBanner_0_and_RemoveAd_for_premium(int premium, int adBanner, bool banner)
+	public void Banner_hidden_at_boot_and_never_shown_for_premium_or_ADBanner_0_and_RemoveAd_for_premium(int premium, int adBanner, bool banner)
 	{
 		Relaunch(() => { GameData.Ach_Premium = premium; GameData.ADBanner = adBanner; },
 			() => Android.UnityPlayerActivity.bannerShowing = true);
 		Assert.Equal(banner, Android.UnityPlayerActivity.bannerShowing);
 		Assert.Equal(premium == 0, UI.setting.RemoveAd.activeSelf);
+		GameData.ADBanner = adBanner; // the settings file has set it to 1 since
+		CustomHeyZap.instance.ShowHeyZapBanner();
+		Assert.Equal(banner, Android.UnityPlayerActivity.bannerShowing);
 	}
 
 	[Theory]
@@ -227,27 +230,27 @@ public class BootTests : GameTest
 	[InlineData(1)]
 	public void Graphics_setting_picks_the_quality_checkmark(int setting)
 	{
-		Relaunch(() => GameData.GraphicsSetting = setting);
+		Relaunch(() => GameData.GraphicsSetting = setting, () => Host.SetDevice(4, 2000));
 		Assert.Equal(setting == 0, UI.optimization.GQ_LowCheckmark.activeSelf);
 		Assert.Equal(setting == 1, UI.optimization.GQ_DefaultCheckmark.activeSelf);
-		Assert.Equal(13, GameData.CustomQualityLevel);
+		Assert.Equal(setting == 0 ? 13 : 10, GameData.CustomQualityLevel);
 	}
 
-	// SetAndroidQuality ends by forcing level 13, whatever the band or device.
+	// The longer side picks the band's level (below 1300: 10, below 2000: 8); low-end devices get 13.
 	[Theory]
-	[InlineData(720, 1280, 4, 2000, true)]
-	[InlineData(720, 1280, 2, 4000, false)]
-	[InlineData(720, 1280, 4, 800, false)]
-	[InlineData(1200, 1920, 4, 2000, false)]
-	[InlineData(1920, 1200, 4, 1400, true)]
-	[InlineData(900, 1600, 4, 2000, true)]
-	public void Quality_button_hides_on_low_end_and_high_end_devices(int width, int height, int cores, int mb, bool button)
+	[InlineData(720, 1280, 4, 2000, true, 10)]
+	[InlineData(720, 1280, 2, 4000, false, 13)]
+	[InlineData(720, 1280, 4, 800, false, 13)]
+	[InlineData(1200, 1920, 4, 2000, false, 8)]
+	[InlineData(1920, 1200, 4, 1400, true, 8)]
+	[InlineData(900, 1600, 4, 2000, true, 8)]
+	public void Quality_level_by_band_and_button_hidden_on_low_end_and_high_end_devices(int width, int height, int cores, int mb, bool button, int level)
 	{
 		Host.SetScreen(width, height);
 		Host.SetDevice(cores, mb);
 		Boot();
 		Assert.Equal(button, UI.optimization.GraphicsQualityButton.activeSelf);
-		Assert.Equal(13, GameData.CustomQualityLevel);
+		Assert.Equal(level, GameData.CustomQualityLevel);
 		Assert.All(UI.optimization.AndroidSetMinus, go => Assert.True(go.activeSelf));
 	}
 

@@ -122,11 +122,12 @@ public class EffectTests : GameTest
 	[InlineData(15, 0xCD216BFFu, 0x242227FFu)]
 	[InlineData(101, 0x00000000u, 0xFF6AA7FFu)]
 	[InlineData(50, 0x000000FFu, 0xFFFFFFFFu)]
+	[InlineData(255, 0x000000FFu, 0xFFFFFFFFu)]
 	public void Gradient_preset_follows_the_red_channel(int red, uint c1, uint c2)
 	{
 		BootToMenu();
 		var g = UI.mainMenu.bg_Gradient[0].GetComponent<Gradient_UI_Texture>();
-		g.color = new Color(red / 255f, 0, 0);
+		g.color = new Color(red / 255f, red / 255f, red / 255f); // grey; 255 is white, as the default's end
 		Host.Frame();
 		Func<uint, Color32> c = v => new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
 		Assert.Equal(new[] { c(c2), c(c2), c(c1), c(c1) }, g.cols.ToArray());

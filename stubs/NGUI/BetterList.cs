@@ -19,25 +19,12 @@ public class BetterList<T>
 		buffer[size++] = item;
 	}
 
-	/// <summary>
-	/// Removes the last item equal to the given one. Searching from the end means that
-	/// Remove(list[list.size - 1]) always takes off the last entry, even when an equal
-	/// value sits earlier (Gradient_UI_Texture relies on it).
-	/// </summary>
-	public bool Remove(T item)
+	/// <summary>Removes the item at the index; the ones after it move down.</summary>
+	public void RemoveAt(int index)
 	{
-		var eq = System.Collections.Generic.EqualityComparer<T>.Default;
-		for (int i = size - 1; i >= 0; i--)
-		{
-			if (eq.Equals(buffer[i], item))
-			{
-				size--;
-				System.Array.Copy(buffer, i + 1, buffer, i, size - i);
-				buffer[size] = default(T);
-				return true;
-			}
-		}
-		return false;
+		size--;
+		System.Array.Copy(buffer, index + 1, buffer, index, size - index);
+		buffer[size] = default(T);
 	}
 
 	public void Clear()

@@ -104,6 +104,9 @@ namespace UnityEngine
 				tex.Resize(b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23]);
 			else tex.Resize(8, 8);
 		}
+
+		/// <summary>Drops the downloaded data.</summary>
+		public void Dispose() { bytes = null; }
 	}
 
 	public static class Resources

@@ -254,14 +254,14 @@ namespace UnityEngine
 			Console.Error.WriteLine(ex);
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, string name, IEnumerator routine)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, name = name, routine = routine };
+			var co = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(co);
 			Step(co);
 			return co;

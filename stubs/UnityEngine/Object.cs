@@ -170,26 +170,19 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
 		public bool IsInvoking(string methodName) { return Host.invokes.Any(i => i.owner == (object)this && i.method == methodName); }
 
-		public Coroutine StartCoroutine(IEnumerator routine)
-		{
-			// The compiler names an iterator's class <Method>d__N; StopCoroutine(name) matches on Method.
-			string n = routine.GetType().Name;
-			int a = n.IndexOf('<'), b = n.IndexOf('>');
-			return Host.StartCoroutine(this, a >= 0 && b > a ? n.Substring(a + 1, b - a - 1) : n, routine);
-		}
+		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Host.FindMethod(GetType(), methodName, false);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return Host.StartCoroutine(this, methodName, (IEnumerator)m.Invoke(this, null));
+			return Host.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
 		}
-		public void StopCoroutine(string methodName) { Host.coroutines.RemoveAll(c => c.owner == (object)this && c.name == methodName); }
+		public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == (object)this); }
 	}
 
 	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
-		internal string name;
 		internal IEnumerator routine;
 		internal double resumeAt;
 		internal long resumeFrame;
