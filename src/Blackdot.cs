@@ -31,7 +31,7 @@ public class BlackDot : MonoBehaviour {
 			col.transform.parent.gameObject.GetComponent<RoundElement>().MakeStop();
 			AudioManager._instance.Play_Effect_Score();
 			GameData.currentScore++;
-			NGUI_Manager._instance.ScoreUpdate((int)(GameData.currentScore));
+			NGUI_Manager._instance.ScoreUpdate(GameData.currentScore);
 		}
 		else if(col.gameObject.name=="pointend"){
 			col.transform.parent.gameObject.GetComponent<RoundElement>().FadePoint();
@@ -66,7 +66,7 @@ public class BlackDot : MonoBehaviour {
 			if(ElementManager.isBonusPowerup){
 				col.transform.parent.gameObject.GetComponent<RoundElement>().MakeStop();
 				GameData.currentScore++;
-				NGUI_Manager._instance.ScoreUpdate((int)(GameData.currentScore));
+				NGUI_Manager._instance.ScoreUpdate(GameData.currentScore);
 				GameLogic._instance.PlayCollisonEffect();
 				AudioManager._instance.Play_Effect_Collision_Match();
 				return;

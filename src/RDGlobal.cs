@@ -10,23 +10,20 @@ public class RDGlobal : MonoBehaviour {
 public static Color Color_DarkenLight(Color col,float amount) {
 	// Multiplies each channel unclamped, so amount above 1 can exceed 1. Alpha is always reset to
 	// 1.
-	Color temp = new Color(col.r * amount,col.g * amount,col.b * amount ,1);
-	return temp;
+	return new Color(col.r * amount,col.g * amount,col.b * amount ,1);
 
 }
 
 public static Color Color_Alpha(Color col,float amount) {
 	// Alpha is amount/255, so 0–255 maps to 0–1; 128 gives about 0.5. Colour channels pass through
 	// unchanged.
-	Color temp = new Color(col.r, col.g, col.b,  amount/255 );
-	return temp;
+	return new Color(col.r, col.g, col.b,  amount/255 );
 	
 }
 
 public static Color Color_Random(Color col,float amount) {
 
-	Color temp = new Color(col.r * amount,col.g * amount,col.b * amount ,1);
-	return temp;
+	return new Color(col.r * amount,col.g * amount,col.b * amount ,1);
 
 
 }
@@ -36,8 +33,7 @@ public static Color Color_Random(Color col,float amount) {
 /// than wrapping. Alpha is always reset to 255.
 /// </summary>
 public static Color32 Color_DarkenLight(Color32 col,float amount) {
-	Color32 temp = new Color32((byte)Mathf.Clamp(col.r * amount, 0, 255),(byte)Mathf.Clamp(col.g * amount, 0, 255),(byte)Mathf.Clamp(col.b * amount, 0, 255) ,255);
-	return temp;
+	return new Color32((byte)Mathf.Clamp(col.r * amount, 0, 255),(byte)Mathf.Clamp(col.g * amount, 0, 255),(byte)Mathf.Clamp(col.b * amount, 0, 255) ,255);
 	
 }
 

@@ -24,11 +24,7 @@ public class ScreenShot : MonoBehaviour {
 	void OnPostRender() {
 			if (isRead) {
 				i++;
-				Texture2D SunTexture2d;
-				
-				int value=1;
-				SunTexture2d = null;
-				SunTexture2d = new Texture2D(Screen.width/value, Screen.height/value,TextureFormat.RGB24, false); // （图片宽度，图片高度，TectureFormat格式，是否关闭MipMaps）
+				Texture2D SunTexture2d = new Texture2D(Screen.width, Screen.height,TextureFormat.RGB24, false); // （图片宽度，图片高度，TectureFormat格式，是否关闭MipMaps）
 				SunTexture2d.ReadPixels (new Rect (0, 0, Screen.width,Screen.height), 0, 0);   // （需要截取的长方形区域X坐标，截取的长方形区域Y坐标，截取的长方形区域宽度，截取的长方形区域高度）
 				SunTexture2d.Apply ();
 				imageBytes = SunTexture2d.EncodeToPNG ();
@@ -45,7 +41,6 @@ public class ScreenShot : MonoBehaviour {
 		if( isCustomCharacterRead )
 		{
 			Debug.Log("CustomCharacterRead begin");
-			int value=1;
 			int recWidth = (int)(Screen.width * 1.0);//宽度
 			int recHeight = (int)(Screen.height * 0.6);//高度
 			int recX = Screen.width / 2 - (recWidth / 2);//x轴

@@ -14,8 +14,7 @@ public class iOSBridge : MonoBehaviour
 	/// </summary>
 	public static string GetLanguage()
 	{
-		string language = string.Empty;
-		return language;
+		return string.Empty;
 	}
 
 	public static bool CheckBundle(string bundleID)
@@ -25,8 +24,7 @@ public class iOSBridge : MonoBehaviour
 
 	public static string HelloWorldString ()
 	{
-		string text = string.Empty;
-		return text;
+		return string.Empty;
 	}
 
 	public static void BuyRemoveadSuccess()
