@@ -870,7 +870,7 @@ public class GameLogic : MonoBehaviour {
         NGUITools.SetActiveSelf(NGUI_Manager._instance.gameplay.PrizeBtn, false);
 
         NGUI_Manager._instance._3d.RewardParticleSysCharacter.gameObject.SetActive(true);
-        NGUI_Manager._instance._3d.RewardParticleSysCharacter.transform.position = new Vector3(0, 0, 0);
+        NGUI_Manager._instance._3d.RewardParticleSysCharacter.transform.position = Vector3.zero;
 
         NGUI_Manager._instance._3d.RewardParticleSysCharacter.Play(true);
     }
@@ -898,7 +898,7 @@ public class GameLogic : MonoBehaviour {
         NGUITools.SetActiveSelf(NGUI_Manager._instance.gameplay.VideoEarnButton, false);
 
         NGUI_Manager._instance._3d.RewardParticleSysCharacter.gameObject.SetActive(true);
-        NGUI_Manager._instance._3d.RewardParticleSysCharacter.transform.position = new Vector3(0, 0, 0);
+        NGUI_Manager._instance._3d.RewardParticleSysCharacter.transform.position = Vector3.zero;
 
         NGUI_Manager._instance._3d.RewardParticleSysCharacter.Play(true);
         isStartAdsTimer = true;

@@ -157,7 +157,7 @@ public class PlayerControll : MonoBehaviour
 			speedFactor = 1f;
 			characters[Characters_cls.currentSelected].spr.flip = UIBasicSprite.Flip.Nothing;
 			characters[Characters_cls.currentSelected].transform.localPosition = new Vector3(0,-2,0);
-			characters[Characters_cls.currentSelected].transform.localRotation = Quaternion.Euler(0,0,0);
+			characters[Characters_cls.currentSelected].transform.localRotation = Quaternion.identity;
 			characters[Characters_cls.currentSelected].LegParent.transform.localScale = new Vector3(-1,1,1);
 		}
 	}
@@ -235,7 +235,7 @@ public class PlayerControll : MonoBehaviour
 				speedFactor = 1f;
 				characters[Characters_cls.currentSelected].spr.flip = UIBasicSprite.Flip.Nothing;
 				characters[Characters_cls.currentSelected].transform.localPosition = new Vector3(0,-2,0);
-				characters[Characters_cls.currentSelected].transform.localRotation = Quaternion.Euler(0,0,0);
+				characters[Characters_cls.currentSelected].transform.localRotation = Quaternion.identity;
 				characters[Characters_cls.currentSelected].LegParent.transform.localScale = new Vector3(-1,1,1);
 				isOut = true;
 			}
