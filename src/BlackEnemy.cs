@@ -7,7 +7,7 @@ public class BlackEnemy : MonoBehaviour {
 	private EnemyDirection enemyDirection;
 
 	private UISprite spr;
-	private Transform localTransferm;
+	private Transform localTransform;
 	private Vector3 initialPos;
 	private TweenScale tp;
 
@@ -15,8 +15,8 @@ public class BlackEnemy : MonoBehaviour {
 	void Awake(){
 		spr = gameObject.GetComponent<UISprite>();
 		tp = gameObject.GetComponent<TweenScale>();
-		localTransferm = transform;
-		initialPos = localTransferm.localPosition;
+		localTransform = transform;
+		initialPos = localTransform.localPosition;
 	}
 	/// <summary>
 	/// Each call re-rolls the obstacle: about one call in five hides it by zeroing the width.
@@ -32,7 +32,7 @@ public class BlackEnemy : MonoBehaviour {
 
 		// Stop any earlier squash tween and reset scale before possibly starting a new one.
 		tp.enabled = false;
-		localTransferm.localScale = Vector3.one;
+		localTransform.localScale = Vector3.one;
 
 		// About one call in five starts a vertical squash to 0.7 to 0.85 of full height.
 		if(Random.Range(0,5)==1){
@@ -51,21 +51,21 @@ public class BlackEnemy : MonoBehaviour {
 
 		if(enemyDirection == EnemyDirection.Left){
 		
-			Vector3 tPos = localTransferm.localPosition;
+			Vector3 tPos = localTransform.localPosition;
 			tPos.y = Random.Range( initialPos.y - vFull, initialPos.y + vFull);
 
-			localTransferm.localPosition = tPos;
+			localTransform.localPosition = tPos;
 			spr.width =  Random.Range(259,300);
 			// Integer Random.Range excludes the upper bound, so the angle is 45 to 59 degrees.
-			localTransferm.localRotation = Quaternion.Euler(0,0,Random.Range(45,60));
+			localTransform.localRotation = Quaternion.Euler(0,0,Random.Range(45,60));
 		}
 		else if(enemyDirection == EnemyDirection.Right){
-			Vector3 tPos = localTransferm.localPosition;
+			Vector3 tPos = localTransform.localPosition;
 			tPos.y = Random.Range( initialPos.y - vFull, initialPos.y + vFull);
 
-			localTransferm.localPosition = tPos;
+			localTransform.localPosition = tPos;
 			spr.width =  Random.Range(259,300);
-			localTransferm.localRotation = Quaternion.Euler(0,0,Random.Range(45,60));
+			localTransform.localRotation = Quaternion.Euler(0,0,Random.Range(45,60));
 		}
 	}
 

@@ -10,7 +10,7 @@ public class BlackDot : MonoBehaviour {
 	public UISprite spr;
 	public GameObject LegParent;
 	private Transform childObject;
-	private Transform localTransferm;
+	private Transform localTransform;
 	private Vector3 initialPos;
 	private TweenPosition tp;
 
@@ -19,7 +19,7 @@ public class BlackDot : MonoBehaviour {
 	
 	void Awake(){
 		spr = gameObject.GetComponent<UISprite>();
-		localTransferm = transform;
+		localTransform = transform;
 	}
 	/// <summary>
 	/// Leaving a marker ends that element's pass: "tripoint" scores once, "starend" also closes the

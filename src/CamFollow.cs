@@ -3,7 +3,7 @@ using UnityEngine;
 public class CamFollow : MonoBehaviour {
 	public Transform Player;
 	private float Zdiff,Ydiff,Xdiff;
-	private Transform localTranform;
+	private Transform localTransform;
 	public bool XFollow,YFollow,ZFollow;
 
 	[HideInInspector]
@@ -16,15 +16,15 @@ public class CamFollow : MonoBehaviour {
 
 	public float PrevPlayerY;
 	void Awake(){
-		localTranform = transform;
+		localTransform = transform;
 		if(XFollow)
 		{
 			Xdiff = transform.position.x - Player.transform.position.x;
-			PrevX = localTranform.localPosition.x;
+			PrevX = localTransform.localPosition.x;
 		}
 		if(YFollow){
 			Ydiff = transform.position.y - Player.transform.position.y;
-			PrevY = localTranform.localPosition.y;
+			PrevY = localTransform.localPosition.y;
 		}
 	}
 
@@ -41,11 +41,11 @@ public class CamFollow : MonoBehaviour {
 		if(XFollow)
 		{
 			Xdiff = transform.position.x - Player.transform.position.x;
-			PrevX = localTranform.localPosition.x;
+			PrevX = localTransform.localPosition.x;
 		}
 		if(YFollow){
 			Ydiff = transform.position.y - Player.transform.position.y;
-			PrevY = localTranform.localPosition.y;
+			PrevY = localTransform.localPosition.y;
 			PrevPlayerY = Player.position.y;
 		}
 	}
@@ -56,9 +56,9 @@ public class CamFollow : MonoBehaviour {
 		{
 			// Each frame the camera moved vertically shifts all parallax layers by five times that
 			// movement in the opposite direction, e.g. a 2 unit rise offsets them by -10.
-			if(PrevY!=localTranform.localPosition.y)
+			if(PrevY!=localTransform.localPosition.y)
 			{
-				diff = localTranform.localPosition.y- PrevY;
+				diff = localTransform.localPosition.y- PrevY;
 				
 				NGUI_Manager._instance._3d.Par_set1.PefromOffset(-diff*5f);
 				NGUI_Manager._instance._3d.Par_set2.PefromOffset(-diff*5f);
@@ -67,20 +67,20 @@ public class CamFollow : MonoBehaviour {
 				NGUI_Manager._instance._3d.set2.PefromOffset(-diff*5f);
 
 				PrevPlayerY = Player.position.y;
-				PrevY = localTranform.localPosition.y;
+				PrevY = localTransform.localPosition.y;
 			}
 			// Eases toward the target rather than snapping; a larger time factor makes the
 			// catch-up faster.
-			localTranform.position  =  Vector3.Lerp(localTranform.position, new Vector3(localTranform.position.x, Player.transform.position.y + Ydiff, localTranform.position.z), Time.smoothDeltaTime *2);
+			localTransform.position  =  Vector3.Lerp(localTransform.position, new Vector3(localTransform.position.x, Player.transform.position.y + Ydiff, localTransform.position.z), Time.smoothDeltaTime *2);
 		}
 		if(XFollow)
 		{
-			if(PrevX!=localTranform.position.x)
+			if(PrevX!=localTransform.position.x)
 			{
-				diff = localTranform.localPosition.x- PrevX;
-				PrevX = localTranform.position.x;
+				diff = localTransform.localPosition.x- PrevX;
+				PrevX = localTransform.position.x;
 			}
-			localTranform.position  =  Vector3.Lerp(localTranform.position, new Vector3(Player.transform.position.x + Xdiff, localTranform.position.y , localTranform.position.z), Time.smoothDeltaTime *3);
+			localTransform.position  =  Vector3.Lerp(localTransform.position, new Vector3(Player.transform.position.x + Xdiff, localTransform.position.y , localTransform.position.z), Time.smoothDeltaTime *3);
 		}
 
 	}

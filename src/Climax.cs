@@ -4,14 +4,14 @@ public class Climax : MonoBehaviour {
 
 
 	public static bool doClimax = false;
-	private Transform localtrasnferm;
+	private Transform localTransform;
 	public bool isClimax;
 
 	public TweenScale ts;
 	private float timer;
 
 	void Start () {
-		localtrasnferm = transform;
+		localTransform = transform;
 	}
 	
 	/// <summary>
@@ -26,7 +26,7 @@ public class Climax : MonoBehaviour {
 		if(ts.enabled)
 			return;
 
-			localtrasnferm.localScale = Vector3.one;
+			localTransform.localScale = Vector3.one;
 
 		timer = 0;
 
@@ -41,7 +41,7 @@ public class Climax : MonoBehaviour {
 	}
 
 	void DealySend () {
-		localtrasnferm.localScale = Vector3.one;
+		localTransform.localScale = Vector3.one;
 		GameLogic._instance.GiveUnlockRandom();
 		ts.enabled =false;
 	}

@@ -798,7 +798,7 @@ public class ElementManager : MonoBehaviour
     {
         NGUITools.SetActiveSelf(rElement.gameObject, true);
         Vector3 Angle = rElement.transform.localRotation.eulerAngles;
-        Angle.z = PlayerControll.localTranferm.localRotation.eulerAngles.z - angle - angleOffset;
+        Angle.z = PlayerControll.localTransform.localRotation.eulerAngles.z - angle - angleOffset;
         rElement.transform.localRotation = Quaternion.Euler(Angle);
         // Marks the element as used so pool searches skip it until it is disabled again.
         rElement.isAvailable = false;
@@ -945,7 +945,7 @@ public class ElementManager : MonoBehaviour
         {
             NGUITools.SetActiveSelf(rElement.gameObject, true);
             Vector3 Angle = rElement.transform.localRotation.eulerAngles;
-            Angle.z = PlayerControll.localTranferm.localRotation.eulerAngles.z - angle;
+            Angle.z = PlayerControll.localTransform.localRotation.eulerAngles.z - angle;
             rElement.transform.localRotation = Quaternion.Euler(Angle);
             rElement.isAvailable = false;
 
@@ -965,7 +965,7 @@ public class ElementManager : MonoBehaviour
             {
                 rElement.ts.transform.localScale = Vector3.one;
             }
-            return PlayerControll.localTranferm.localRotation.eulerAngles.z;
+            return PlayerControll.localTransform.localRotation.eulerAngles.z;
         }
         else
         {

@@ -8,13 +8,13 @@ public class ParallaxLayer : MonoBehaviour
 {
     public float length = 720f;
 
-    private Transform localTransferm;
+    private Transform localTransform;
     private Vector3 initialPos;
 
     void Awake()
     {
-        localTransferm = transform;
-        initialPos = localTransferm.localPosition;
+        localTransform = transform;
+        initialPos = localTransform.localPosition;
     }
 
     /// <summary>
@@ -23,13 +23,13 @@ public class ParallaxLayer : MonoBehaviour
     /// </summary>
     public void PefromOffset(float offset)
     {
-        Vector3 pos = localTransferm.localPosition;
+        Vector3 pos = localTransform.localPosition;
         float y = (pos.y - initialPos.y + offset) % length;
         if (y < 0)
         {
             y += length;
         }
         pos.y = initialPos.y + y;
-        localTransferm.localPosition = pos;
+        localTransform.localPosition = pos;
     }
 }

@@ -12,7 +12,7 @@ public class PlayerControll : MonoBehaviour
 	
 	public GameObject CharacterParent;
 	private float speedFactor = 1f;
-	public static Transform localTranferm ;
+	public static Transform localTransform ;
 	public static bool isOut = false;
 	
 	public BlackDot[] characters;
@@ -51,7 +51,7 @@ public class PlayerControll : MonoBehaviour
 		}
 		
 		DontDestroyOnLoad(gameObject);
-		localTranferm = transform;
+		localTransform = transform;
 		isOut = false;
 	}
 	void Start ()

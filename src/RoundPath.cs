@@ -12,11 +12,11 @@ public class RoundPath : MonoBehaviour {
 	
 	float angle = 0f;
 	
-	Transform localtrasnferm;
+	Transform localTransform;
 	
 	void Start()
 	{
-		localtrasnferm = transform;
+		localTransform = transform;
 	}
 	void Update () 
 	{
@@ -26,6 +26,6 @@ public class RoundPath : MonoBehaviour {
 		float x = (radiusA * Mathf.Cos (angle));
 		float y = (radiusB * Mathf.Sin (angle));
 		
-		localtrasnferm.localPosition = center + new Vector3(x, y, 0);
+		localTransform.localPosition = center + new Vector3(x, y, 0);
 	}
 }

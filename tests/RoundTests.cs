@@ -52,7 +52,7 @@ public class RoundTests : GameTest
 		new GameObject("Copy").AddComponent<PlayerControll>(); // a second one, as a scene load brings
 		Host.Frame();
 		Assert.True(PlayerControll.isOut);
-		Assert.Same(Ring.transform, PlayerControll.localTranferm);
+		Assert.Same(Ring.transform, PlayerControll.localTransform);
 		Assert.Equal(1.4f, ElementManager.invokeTime, 4);
 		Assert.Equal(0.32f * 1.4f / 1.65f, ElementManager.triWaitTime, 4);
 		z = RingZ;
