@@ -60,9 +60,9 @@ public class Climax : MonoBehaviour {
 
 				ts.duration = 0.3f-timer*0.1363f;
 
-				float tvalye = 0.7f-timer*0.1f;
+				float toValue = 0.7f-timer*0.1f;
 
-				ts.to.Set(tvalye,tvalye,tvalye);
+				ts.to.Set(toValue,toValue,toValue);
 			}
 			else{
 				doClimax = false;

@@ -216,11 +216,11 @@ public class CustomCrossPromo : MonoBehaviour
         }
         Debug.Log(reDirects.Length+"Lenght is"+SelectedIndex);
         Debug.Log("path"+reDirects[SelectedIndex]);
-        StartCoroutine("starLoadingImage");
+        StartCoroutine("startLoadingImage");
 
     }
     WWW www;
-    IEnumerator starLoadingImage()
+    IEnumerator startLoadingImage()
     {
         string path = imagelinks[SelectedIndex];
         www = new WWW(path);

@@ -28,11 +28,11 @@ public class GameLogic : MonoBehaviour {
 
     float _hotSpot_Timer = 0f;
     int _hotSpotIndex = 0;
-    UnityEngine.Material hotsportMat;
+    UnityEngine.Material hotspotMat;
 
     private float move_Timer = 0f;
     private float ads_Timer = 0f;
-    public static int RadialGraidentIndex = 0;
+    public static int RadialGradientIndex = 0;
     private int currentRandomDir = 1;
 
     public static int BlackSetIndex = 0;
@@ -81,7 +81,7 @@ public class GameLogic : MonoBehaviour {
     {
         
         Application.targetFrameRate = 60;
-        hotsportMat = NGUI_Manager._instance._3d.hotspotMat;
+        hotspotMat = NGUI_Manager._instance._3d.hotspotMat;
 
         // The Java class handle is static and created once, so later Start calls reuse the same
         // handle. CallStatic needs the Android player; this path does not run in the editor or on
@@ -131,12 +131,12 @@ public class GameLogic : MonoBehaviour {
         // The blend factor is the timer times 2, so each colour reaches the next one after 0.2 s
         // and is held for the rest of the 0.4 s step. For example, at 0.1 s into a step the colour
         // is halfway between the two entries.
-        hotsportMat.color = Color.Lerp(GameData.BGColors[_hotSpotIndex], GameData.BGColors[nextColIndex], _hotSpot_Timer * 2);
+        hotspotMat.color = Color.Lerp(GameData.BGColors[_hotSpotIndex], GameData.BGColors[nextColIndex], _hotSpot_Timer * 2);
 
         if (GameData.isScoreBeat)
         {
-            NGUI_Manager._instance.gameover.bestscore_Label.color = hotsportMat.color;
-            NGUI_Manager._instance.gameover.HighScore.color = hotsportMat.color;
+            NGUI_Manager._instance.gameover.bestscore_Label.color = hotspotMat.color;
+            NGUI_Manager._instance.gameover.HighScore.color = hotspotMat.color;
 
         }
 
@@ -176,12 +176,12 @@ public class GameLogic : MonoBehaviour {
                 ElementManager.isBonusEligible = true;
             }
         }
-        ElementManager._instance.starINSprite.color = hotsportMat.color;
-        ElementManager._instance.starOUTSprite.color = hotsportMat.color;
+        ElementManager._instance.starINSprite.color = hotspotMat.color;
+        ElementManager._instance.starOUTSprite.color = hotspotMat.color;
 
         if (ElementManager.isBonusPowerup)
         {
-            PlayerControll._instance.shield.color = RDGlobal.Color_Alpha(hotsportMat.color, 100);
+            PlayerControll._instance.shield.color = RDGlobal.Color_Alpha(hotspotMat.color, 100);
         }
         if (ElementManager.isBonusPowerup)
         {
@@ -210,8 +210,8 @@ public class GameLogic : MonoBehaviour {
 
         if (GameData.isScoreBeat)
         {
-            NGUI_Manager._instance.gameover.bestscore_Label.color = hotsportMat.color;
-            NGUI_Manager._instance.gameover.HighScore.color = hotsportMat.color;
+            NGUI_Manager._instance.gameover.bestscore_Label.color = hotspotMat.color;
+            NGUI_Manager._instance.gameover.HighScore.color = hotspotMat.color;
         }
 
     }
@@ -580,17 +580,17 @@ public class GameLogic : MonoBehaviour {
     /// </summary>
     public void GameOver()
     {
-        RadialGraidentIndex++;
-        if (RadialGraidentIndex == NGUI_Manager._instance.mainMenu.RadialGradient.Length)
+        RadialGradientIndex++;
+        if (RadialGradientIndex == NGUI_Manager._instance.mainMenu.RadialGradient.Length)
         {
-            RadialGraidentIndex = 0;
+            RadialGradientIndex = 0;
         }
 
         for (int i = 0; i < NGUI_Manager._instance.mainMenu.RadialGradient.Length; i++)
         {
             NGUI_Manager._instance.mainMenu.RadialGradient[i].SetActive(false);
         }
-        NGUI_Manager._instance.mainMenu.RadialGradient[RadialGraidentIndex].SetActive(true);
+        NGUI_Manager._instance.mainMenu.RadialGradient[RadialGradientIndex].SetActive(true);
 
         PlayerControll._instance.playerMotion.enabled = false;
         PlayerControll._instance.bonusTrailParticle.SetActive(false);

@@ -56,46 +56,46 @@ public class ParticleForce_OLD : MonoBehaviour
 		// Integer range yields only 2, 3 or 4, so the branches for 0 and 1 never run.
 		int randPos = UnityEngine.Random.Range(2,5);
 		 Vector3 initPos = Vector3.zero;
-		 Vector3 tartPos = Vector3.zero;
+		 Vector3 targetPos = Vector3.zero;
 
 		if (randPos == 0)
 		{
 			initPos = new Vector3(UnityEngine.Random.Range(-600, -400), UnityEngine.Random.Range(200, 300), 0);
-			tartPos = new Vector3(UnityEngine.Random.Range(-200, 150), 0, 0);
+			targetPos = new Vector3(UnityEngine.Random.Range(-200, 150), 0, 0);
 		}
 		
 		else if (randPos == 1)
 		{
 			initPos = new Vector3(UnityEngine.Random.Range(600, 400), UnityEngine.Random.Range(450, 500), 0);
-			tartPos = new Vector3(UnityEngine.Random.Range(-200, 100), 0, 0);
+			targetPos = new Vector3(UnityEngine.Random.Range(-200, 100), 0, 0);
 		}
 		
 		else if (randPos == 2)
 		{
 			initPos = new Vector3(UnityEngine.Random.Range(-50, 50), UnityEngine.Random.Range(400, 500), 0);
-			tartPos = new Vector3(UnityEngine.Random.Range(40, 80), UnityEngine.Random.Range(-104, -60), 0);
+			targetPos = new Vector3(UnityEngine.Random.Range(40, 80), UnityEngine.Random.Range(-104, -60), 0);
 			
 		}
 		else if (randPos == 3)
 		{
 			initPos = new Vector3(UnityEngine.Random.Range(-400, -351), UnityEngine.Random.Range(166, 350), 0);
-			tartPos = new Vector3(UnityEngine.Random.Range(40, 80), UnityEngine.Random.Range(-104, -60), 0);
+			targetPos = new Vector3(UnityEngine.Random.Range(40, 80), UnityEngine.Random.Range(-104, -60), 0);
 			
 		}
 		else if (randPos ==4)
 		{
 			initPos = new Vector3(UnityEngine.Random.Range(-192, -200), UnityEngine.Random.Range(351, 400), 0);
 			
-			tartPos = new Vector3(UnityEngine.Random.Range(40, 80), UnityEngine.Random.Range(-104, -60), 0);
+			targetPos = new Vector3(UnityEngine.Random.Range(40, 80), UnityEngine.Random.Range(-104, -60), 0);
 		}
 		
 		// Vector3.Angle is unsigned (0..180), so the sprite is rotated toward the start-to-target
 		// direction only by magnitude.
-		float ang = Vector3.Angle(new Vector3(1, 0, 0), initPos-tartPos );
+		float ang = Vector3.Angle(new Vector3(1, 0, 0), initPos-targetPos );
 		
 		parTransform.localRotation =Quaternion.Euler(0,0,ang);
 		tp.from.Set(initPos.x,initPos.y,initPos.z);
-		tp.to.Set(tartPos.x,tartPos.y,tartPos.z);
+		tp.to.Set(targetPos.x,targetPos.y,targetPos.z);
 
 		tp.ResetToBeginning();
 		tp.PlayForward();
